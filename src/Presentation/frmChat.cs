@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Data;
 using System.Drawing;
 using System.Linq;
@@ -35,6 +36,8 @@ namespace EOffice.Presentation
         private Thread thrKeepAlive = null;
 
         private string sLocalUser;
+
+        private string BroadcastAddress = ConfigurationManager.AppSettings["BroadcastAddress"];
 
         private string[] Messages;
 
@@ -148,8 +151,8 @@ namespace EOffice.Presentation
                         }
                         if (Encoding.Unicode.GetString(receiveBytes)[1] == 'O')
                         {
-                            OpenPrivateForm(Convert.ToInt32(Encoding.Unicode.GetString(receiveBytes).Substring(2, 2)),
-                                newUser); //private chat room
+                            Invoke(new Action(() => OpenPrivateForm(Convert.ToInt32(Encoding.Unicode.GetString(receiveBytes).Substring(2, 2)),
+                                newUser))); //private chat room
                         }
                     }
                     //Exit and delete the user
@@ -215,7 +218,6 @@ namespace EOffice.Presentation
                 }
                 catch
                 {
-                    thrCheckOnline.Join();
                     thrCheckOnline.Abort();
                 }
             }
@@ -257,7 +259,7 @@ namespace EOffice.Presentation
 
                 Array.Resize(ref Messages, MessageNumber + 10); // keep messages
                 byte[] ba = Encoding.Unicode.GetBytes("M" + MessageNumber + ":" + mes);
-                UdpClient.Send(ba, ba.Length, "255.255.255.255", 5000);
+                UdpClient.Send(ba, ba.Length, BroadcastAddress, 5000);
 
             }
             catch
@@ -298,7 +300,7 @@ namespace EOffice.Presentation
         public void SendMessageExit()
         {
             byte[] ba = Encoding.Unicode.GetBytes("E");
-            UdpClient.Send(ba, ba.Length, "255.255.255.255", 5000);
+            UdpClient.Send(ba, ba.Length, BroadcastAddress, 5000);
         }
         //Gửi Keep alive message 
         private void SendIHere()
@@ -312,7 +314,7 @@ namespace EOffice.Presentation
                 try
                 {
                     byte[] ba = Encoding.Unicode.GetBytes(a);
-                    UdpClient.Send(ba, ba.Length, "255.255.255.255", 5000);
+                    UdpClient.Send(ba, ba.Length, BroadcastAddress, 5000);
                 }
                 catch (Exception ea)
                 {
@@ -357,8 +359,8 @@ namespace EOffice.Presentation
         {
             privateroom = new frmPrivateChat();
             privateroom.Privareroomopen(privateroomnumber = privateroomnumber + 1, UserOnline.FindUserIp(name), sLocalUser,name);
-            privateroomnumber += 2;
             PRoomOpenMessage(UserOnline.FindUserIp(name), "PO" + privateroomnumber.ToString());
+            privateroomnumber += 2;
             privateroom.Show();
         }
         //Bắt đầu và thiết lập phòng chat
@@ -382,6 +384,7 @@ namespace EOffice.Presentation
 
                 //Create UserOnline
                 UserOnline = new cUserOnline(IPLocalEndPoint, sLocalUser);
+                UserOnline.evnNotifyDelete += new EventHandler(uop_NotifyBecomeOnline);
 
                 //Create a thread
                 threadudp = new Thread(waitForPackets); // for public
