@@ -167,7 +167,7 @@ namespace EOffice.Business
                         OnNotifyDelete(deletedName);
                     }
                     // else activate in 40 seconds
-                    OnlineUserArray[i].MakePassive();
+                    else OnlineUserArray[i].MakePassive();
                 }
         }
 

@@ -147,7 +147,7 @@ namespace EOffice.Presentation
                     {
                         if (Encoding.Unicode.GetString(receiveBytes)[1] == 'E')
                         {
-                            return;
+                            continue;
                         }
                         if (Encoding.Unicode.GetString(receiveBytes)[1] == 'O')
                         {
@@ -165,10 +165,14 @@ namespace EOffice.Presentation
                         Onlines();
                     }
                 }
-                catch
+                catch (ThreadAbortException)
                 {
                     UdpClient.Close();
                     threadudp.Abort();
+                }
+                catch
+                {
+                    // gói tin lỗi: bỏ qua và nhận tiếp
                 }
             }
         }
@@ -208,6 +212,7 @@ namespace EOffice.Presentation
                     cUser[] onliine = new cUser[count];
                     onliine = UserOnline.GetOnlineUser();
 
+                    publicroom.DeleteTextBox3();
                     for (int i = 0; i < count; i++)
                     {
                         if (onliine[i].getActivity() == 1)
@@ -416,6 +421,7 @@ namespace EOffice.Presentation
                 threadudp.Abort();
                 thrKeepAlive.Abort();
                 thrCheckOnline.Abort();
+                UdpClient.Close();
 
             }
             catch

@@ -45,12 +45,12 @@ namespace EOffice.Tests
             typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
         }
 
-        private static void WaitFor(Func<bool> condition)
+        private static void WaitFor(Func<bool> condition, int timeout = 10000)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!condition())
             {
-                Assert.True(watch.ElapsedMilliseconds < 10000, "timed out");
+                Assert.True(watch.ElapsedMilliseconds < timeout, "timed out");
                 Application.DoEvents();
                 Thread.Sleep(20);
             }
@@ -94,8 +94,14 @@ namespace EOffice.Tests
         [Fact]
         public void KeepAliveListsOtherUser()
         {
+            PeerSends("S"); // too short: skipped, the window keeps receiving
             PeerComesOnline();
             Assert.Contains(host, OnlineUsers);
+
+            // with no keep-alive of its own to redraw the list, the check a minute on lists each user once
+            Get<Thread>(chat, "thrKeepAlive").Abort();
+            WaitFor(() => !OnlineUsers.Contains("peer") || OnlineUsers.IndexOf(host) != OnlineUsers.LastIndexOf(host), 70000);
+            Assert.Equal(OnlineUsers.IndexOf(host), OnlineUsers.LastIndexOf(host));
         }
 
         [Fact]
@@ -144,6 +150,7 @@ namespace EOffice.Tests
         public void ExitRemovesUserAndClosingEndsThreads()
         {
             PeerComesOnline();
+            PeerSends("PE"); // a private room's exit does not stop the public room
             PeerSends("E");
             WaitFor(() => ChatText.Contains("peerđã thoát") && !OnlineUsers.Contains("peer"));
             Thread checkOnline = Get<Thread>(chat, "thrCheckOnline");
