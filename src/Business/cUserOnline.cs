@@ -11,23 +11,23 @@ namespace EOffice.Business
         //declare evndelete
         public event System.EventHandler evnNotifyDelete;
 
-        private Thread thrDeleteActivty;
+        private Thread thrDeleteActivity;
         private string sLocalUser;
 
         private cUser[] OnlineUserArray;//array list of cUser
         ArrayList ouarraylist = new ArrayList();
 
         private int counter = 0;
-        // Consturctor
+        // Constructor
         public cUserOnline(IPEndPoint localipendpoint, string localusername)
         {
             sLocalUser = localusername;
             OnlineUserArray = new cUser[2];
 
             // start new thread
-            thrDeleteActivty = new Thread(DeleteActivity);
-            thrDeleteActivty.IsBackground = true;
-            thrDeleteActivty.Start();
+            thrDeleteActivity = new Thread(DeleteActivity);
+            thrDeleteActivity.IsBackground = true;
+            thrDeleteActivity.Start();
         }
 
         public int GetMessageNumber(int i)
@@ -54,29 +54,29 @@ namespace EOffice.Business
         // kiem tra co phai user moi
         public bool CheckNew(IPEndPoint newuser, string username)
         {
-            bool halg = true; //  no
+            bool isNew = true; //  no
             for (int i = 0; i < counter; i++)
                 if ((OnlineUserArray[i].getUserName().Equals(username)
                     && OnlineUserArray[i].getUserIp().Equals(newuser)) || sLocalUser.Equals(username))
-                    halg = false; // yes
-            return halg;
+                    isNew = false; // yes
+            return isNew;
         }
 
         public int CheckWithIp(IPEndPoint ip)  // return number with ip 
         {
-            int a = 0;
+            int index = 0;
             for (int i = 0; i < counter; i++)
                 if (OnlineUserArray[i].getUserIp().Equals(ip))
-                    a = i;
-            return a;
+                    index = i;
+            return index;
         }
         public int CheckWithName(string name)  // return number with name
         {
-            int a = 0;
+            int index = 0;
             for (int i = 0; i < counter; i++)
                 if (OnlineUserArray[i].getUserName().Equals(name))
-                    a = i;
-            return a;
+                    index = i;
+            return index;
         }
         public string FindUserName(IPEndPoint ip) // return name of user with this Ip
         {
@@ -89,20 +89,20 @@ namespace EOffice.Business
 
         public int CheckNewNum(IPEndPoint newuser, string username) // return number with ip and name
         {
-            int a = 0;
+            int index = 0;
             for (int i = 0; i < counter; i++)
                 if (OnlineUserArray[i].getUserName().Equals(username) && OnlineUserArray[i].getUserIp().Equals(newuser))
-                    a = i;
-            return a;
+                    index = i;
+            return index;
         }
 
         public int CheckNewNum(IPEndPoint newuser) // return number with ip
         {
-            int a = 0;
+            int index = 0;
             for (int i = 1; i < counter; i++)
                 if (OnlineUserArray[i].getUserIp().Equals(newuser))
-                    a = i;
-            return a;
+                    index = i;
+            return index;
         }
 
         // event
@@ -182,9 +182,9 @@ namespace EOffice.Business
             return OnlineUserArray;
         }
 
-        public bool CheckNumberOfMessage(string a, IPEndPoint ip)
+        public bool CheckNumberOfMessage(string number, IPEndPoint ip)
         {
-            if (OnlineUserArray[CheckWithIp(ip)].GetCMessageNumber() % 100 == Convert.ToInt32(a) % 100) return true;
+            if (OnlineUserArray[CheckWithIp(ip)].GetCMessageNumber() % 100 == Convert.ToInt32(number) % 100) return true;
             else return false;
         }
 

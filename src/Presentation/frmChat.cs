@@ -79,9 +79,9 @@ namespace EOffice.Presentation
 
                     if (Encoding.Unicode.GetString(receiveBytes)[0] == 'S')
                     {
-                        int ROOMNUM = Convert.ToInt32(Encoding.Unicode.GetString(receiveBytes).Substring(4, 2));
-                        if (ROOMNUM > privateroomnumber)
-                            privateroomnumber = ROOMNUM;
+                        int roomNumber = Convert.ToInt32(Encoding.Unicode.GetString(receiveBytes).Substring(4, 2));
+                        if (roomNumber > privateroomnumber)
+                            privateroomnumber = roomNumber;
                         UserOnline.AddNewUser(newUser, Encoding.Unicode.GetString(receiveBytes).Substring(6),
                             Encoding.Unicode.GetString(receiveBytes).Substring(1, 3));
 
@@ -180,15 +180,15 @@ namespace EOffice.Presentation
         public void Onlines()
         {
             int count = UserOnline.GetCount();
-            cUser[] onliine = new cUser[count];
-            onliine = UserOnline.GetOnlineUser();
+            cUser[] onlineUsers = new cUser[count];
+            onlineUsers = UserOnline.GetOnlineUser();
 
             publicroom.DeleteTextBox3();
             for (int i = 0; i < count; i++)
             {
-                if (onliine[i].GetPassive() == 1)
+                if (onlineUsers[i].GetPassive() == 1)
                 {
-                    publicroom.WriteTextBoxOnlineUser(onliine[i].getUserName());
+                    publicroom.WriteTextBoxOnlineUser(onlineUsers[i].getUserName());
                 }
             }
         }
@@ -196,7 +196,7 @@ namespace EOffice.Presentation
         public void OpenPrivateForm(int privateroomnumber, IPEndPoint newuser) //open private window
         {
             privateroom = new frmPrivateChat();
-            privateroom.Privareroomopen(privateroomnumber, newuser, sLocalUser, UserOnline.FindUserName(newuser));
+            privateroom.PrivateRoomOpen(privateroomnumber, newuser, sLocalUser, UserOnline.FindUserName(newuser));
             privateroom.Show();
         }
         //Kiểm tra user online
@@ -209,15 +209,15 @@ namespace EOffice.Presentation
                     Thread.Sleep(60000);
 
                     int count = UserOnline.GetCount();
-                    cUser[] onliine = new cUser[count];
-                    onliine = UserOnline.GetOnlineUser();
+                    cUser[] onlineUsers = new cUser[count];
+                    onlineUsers = UserOnline.GetOnlineUser();
 
                     publicroom.DeleteTextBox3();
                     for (int i = 0; i < count; i++)
                     {
-                        if (onliine[i].getActivity() == 1)
+                        if (onlineUsers[i].getActivity() == 1)
                         {
-                            publicroom.WriteTextBoxOnlineUser(onliine[i].getUserName());
+                            publicroom.WriteTextBoxOnlineUser(onlineUsers[i].getUserName());
                         }
                     }
                 }
@@ -228,11 +228,11 @@ namespace EOffice.Presentation
             }
         }
         //8. Gửi số tin nhắn đã nhận được
-        public void SendMessageNumber(IPEndPoint ip, int a)
+        public void SendMessageNumber(IPEndPoint ip, int number)
         {
             try
             {
-                byte[] ba = Encoding.Unicode.GetBytes("RA" + a.ToString());
+                byte[] ba = Encoding.Unicode.GetBytes("RA" + number.ToString());
                 UdpClient.Send(ba, ba.Length, ip);
 
             }
@@ -273,11 +273,11 @@ namespace EOffice.Presentation
 
             }
         }
-        public void PNSendMessage(IPEndPoint ip, string a)
+        public void PNSendMessage(IPEndPoint ip, string message)
         {
             try
             {
-                byte[] ba = Encoding.Unicode.GetBytes("RR" + a.Substring(1));
+                byte[] ba = Encoding.Unicode.GetBytes("RR" + message.Substring(1));
                 UdpClient.Send(ba, ba.Length, ip);
 
             }
@@ -288,11 +288,11 @@ namespace EOffice.Presentation
         }
 
         /* Gửi thông điệp mở phòng riêng */
-        public void PRoomOpenMessage(IPEndPoint ip, string a)
+        public void PRoomOpenMessage(IPEndPoint ip, string message)
         {
             try
             {
-                byte[] ba = Encoding.Unicode.GetBytes(a);
+                byte[] ba = Encoding.Unicode.GetBytes(message);
                 UdpClient.Send(ba, ba.Length, ip);
             }
             catch (Exception ea)
@@ -312,13 +312,13 @@ namespace EOffice.Presentation
         {
             while (true)
             {
-                string a;
+                string message;
 
-                a = "S" + MessageNumber.ToString() + privateroomnumber.ToString() + sLocalUser;//send online message, 20s
+                message = "S" + MessageNumber.ToString() + privateroomnumber.ToString() + sLocalUser;//send online message, 20s
 
                 try
                 {
-                    byte[] ba = Encoding.Unicode.GetBytes(a);
+                    byte[] ba = Encoding.Unicode.GetBytes(message);
                     UdpClient.Send(ba, ba.Length, BroadcastAddress, 5000);
                 }
                 catch (Exception ea)
@@ -346,11 +346,11 @@ namespace EOffice.Presentation
             MessageBox.Show(Privates.ToString());
         }
 
-        private void uop_NotifyBecomeOnline(object sender, EventArgs e)
+        private void UserOnline_NotifyDelete(object sender, EventArgs e)
         {
             // Tra ve thong bao
-            string a = (e as NotifyDeleteEventArgs).Message;
-            publicroom.WriteMessage(a + " ngừng kết nối ", MessageColor, FontTypeNum, BItype);
+            string name = (e as NotifyDeleteEventArgs).Message;
+            publicroom.WriteMessage(name + " ngừng kết nối ", MessageColor, FontTypeNum, BItype);
         }
 
         private void publicroom_NotifyEnter(object sender, EventArgs e)
@@ -363,7 +363,7 @@ namespace EOffice.Presentation
         public void OpenPrivateRoom(string name)
         {
             privateroom = new frmPrivateChat();
-            privateroom.Privareroomopen(privateroomnumber = privateroomnumber + 1, UserOnline.FindUserIp(name), sLocalUser,name);
+            privateroom.PrivateRoomOpen(privateroomnumber = privateroomnumber + 1, UserOnline.FindUserIp(name), sLocalUser,name);
             PRoomOpenMessage(UserOnline.FindUserIp(name), "PO" + privateroomnumber.ToString());
             privateroomnumber += 2;
             privateroom.Show();
@@ -389,7 +389,7 @@ namespace EOffice.Presentation
 
                 //Create UserOnline
                 UserOnline = new cUserOnline(IPLocalEndPoint, sLocalUser);
-                UserOnline.evnNotifyDelete += new EventHandler(uop_NotifyBecomeOnline);
+                UserOnline.evnNotifyDelete += new EventHandler(UserOnline_NotifyDelete);
 
                 //Create a thread
                 threadudp = new Thread(waitForPackets); // for public

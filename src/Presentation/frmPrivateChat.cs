@@ -20,7 +20,7 @@ namespace EOffice.Presentation
         }
 
         // Mo phong rieng: ca hai phia dung cong 5000 + so phong
-        public void Privareroomopen(int roomnumber, IPEndPoint otheruser, string localuser, string otherusername)
+        public void PrivateRoomOpen(int roomnumber, IPEndPoint otheruser, string localuser, string otherusername)
         {
             sLocalUser = localuser;
             sOtherUser = otherusername;
