@@ -9,7 +9,7 @@ namespace EOffice.Business
     class cUserOnline
     {
         //declare evndelete
-        public event System.EventHandler evnNotifyDelete;
+        public event EventHandler evnNotifyDelete;
 
         private Thread thrDeleteActivity;
         private string sLocalUser;

@@ -56,14 +56,14 @@ namespace EOffice.Presentation
             Messages = new string[MessageNumber + 15];
             privates = new frmPrivateChat[privateroomnumber];
             //Lấy IP mạng cục bộ
-            System.Net.IPHostEntry ipEntry = System.Net.Dns.GetHostEntry(System.Net.Dns.GetHostName());
+            IPHostEntry ipEntry = Dns.GetHostEntry(Dns.GetHostName());
 
             foreach (IPAddress tempAddress in ipEntry.AddressList)
             {
                 this.IPLocalHost = tempAddress;
             }
             IPLocalEndPoint = new IPEndPoint(IPLocalHost, PORT);
-            ReceivePort = new IPEndPoint(new IPAddress(0), 0);
+            ReceivePort = new IPEndPoint(IPAddress.Any, 0);
         }
         //2. Kiểm tra gói tin gửi về
         public void waitForPackets()
@@ -180,8 +180,7 @@ namespace EOffice.Presentation
         public void Onlines()
         {
             int count = UserOnline.GetCount();
-            cUser[] onlineUsers = new cUser[count];
-            onlineUsers = UserOnline.GetOnlineUser();
+            cUser[] onlineUsers = UserOnline.GetOnlineUser();
 
             publicroom.DeleteTextBox3();
             for (int i = 0; i < count; i++)
@@ -209,8 +208,7 @@ namespace EOffice.Presentation
                     Thread.Sleep(60000);
 
                     int count = UserOnline.GetCount();
-                    cUser[] onlineUsers = new cUser[count];
-                    onlineUsers = UserOnline.GetOnlineUser();
+                    cUser[] onlineUsers = UserOnline.GetOnlineUser();
 
                     publicroom.DeleteTextBox3();
                     for (int i = 0; i < count; i++)
@@ -312,9 +310,7 @@ namespace EOffice.Presentation
         {
             while (true)
             {
-                string message;
-
-                message = "S" + MessageNumber.ToString() + privateroomnumber.ToString() + sLocalUser;//send online message, 20s
+                string message = "S" + MessageNumber.ToString() + privateroomnumber.ToString() + sLocalUser;//send online message, 20s
 
                 try
                 {
@@ -343,7 +339,7 @@ namespace EOffice.Presentation
         private void privates_NotifyPrivateSend(object sender, EventArgs e)
         {
             string Privates = (e as NotifyPrivateSendEventArgs).Message;
-            MessageBox.Show(Privates.ToString());
+            MessageBox.Show(Privates);
         }
 
         private void UserOnline_NotifyDelete(object sender, EventArgs e)
@@ -363,7 +359,7 @@ namespace EOffice.Presentation
         public void OpenPrivateRoom(string name)
         {
             privateroom = new frmPrivateChat();
-            privateroom.PrivateRoomOpen(privateroomnumber = privateroomnumber + 1, UserOnline.FindUserIp(name), sLocalUser,name);
+            privateroom.PrivateRoomOpen(privateroomnumber += 1, UserOnline.FindUserIp(name), sLocalUser,name);
             PRoomOpenMessage(UserOnline.FindUserIp(name), "PO" + privateroomnumber.ToString());
             privateroomnumber += 2;
             privateroom.Show();
@@ -436,7 +432,7 @@ namespace EOffice.Presentation
          **************************************/
         private void mainwindow_Load(object sender, EventArgs e)
         {
-            StartChating(System.Net.Dns.GetHostName());
+            StartChating(Dns.GetHostName());
         }
     }
 }
