@@ -65,7 +65,7 @@ namespace EOffice.Presentation
             IPLocalEndPoint = new IPEndPoint(IPLocalHost, PORT);
             ReceivePort = new IPEndPoint(IPAddress.Any, 0);
         }
-        //2. Kiểm tra gói tin gửi về
+        //Kiểm tra gói tin gửi về
         public void waitForPackets()
         {
             while (true)
@@ -176,7 +176,7 @@ namespace EOffice.Presentation
                 }
             }
         }
-        //3. Lay danh sách user online
+        //Lay danh sách user online
         public void Onlines()
         {
             int count = UserOnline.GetCount();
@@ -225,7 +225,7 @@ namespace EOffice.Presentation
                 }
             }
         }
-        //8. Gửi số tin nhắn đã nhận được
+        //Gửi số tin nhắn đã nhận được
         public void SendMessageNumber(IPEndPoint ip, int number)
         {
             try
@@ -239,7 +239,7 @@ namespace EOffice.Presentation
                 MessageBox.Show(ea.ToString());
             }
         }
-        //9. Gửi lại các tin nhắn cho người nhận
+        //Gửi lại các tin nhắn cho người nhận
         public void SendMessageBefore(IPEndPoint ipendpoint, int start)
         {
             string[] sent = Messages;
@@ -257,7 +257,7 @@ namespace EOffice.Presentation
             try
             {
                 publicroom.WriteMessage(sLocalUser + ": " + mes, MessageColor, FontTypeNum, BItype);
-                //7. Xử lý việc gửi tin nhắn
+                //Xử lý việc gửi tin nhắn
                 Messages[MessageNumber++] = "M" + MessageNumber + ":" + mes;//message added
 
                 Array.Resize(ref Messages, MessageNumber + 10); // keep messages
